@@ -43,7 +43,7 @@ namespace Undying
         /// <summary>
         /// Targets already hit by this damage; a HashSet so the same transform is recorded once.
         /// </summary>
-        private readonly HashSet<Transform> _listBeAttacker = new HashSet<Transform>();
+        private readonly HashSet<Transform> _hitTargets = new HashSet<Transform>();
         public Transform AttachedTarget { get; private set; }
 
         public IDamageSource DamageSource { get; set; }
@@ -169,7 +169,7 @@ namespace Undying
 
         public bool ContainsTarget(Transform target)
         {
-            return _listBeAttacker.Contains(target);
+            return _hitTargets.Contains(target);
         }
 
         /// <summary>
@@ -178,12 +178,12 @@ namespace Undying
         /// </summary>
         public void AddTarget(Transform target)
         {
-            _listBeAttacker.Add(target);
+            _hitTargets.Add(target);
         }
 
         public void ClearTargets()
         {
-            _listBeAttacker.Clear();
+            _hitTargets.Clear();
         }
 
         public bool IsCatch()
