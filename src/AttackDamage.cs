@@ -153,9 +153,9 @@ namespace Undying
             CatchFlag = isCatch;
         }
         
-        public void Set_CauseWeakPoint(bool wweakPoint)
+        public void Set_CauseWeakPoint(bool weakPoint)
         {
-            CauseWeakPoint = wweakPoint;
+            CauseWeakPoint = weakPoint;
         }
         
         private void ClearSpe()
