@@ -81,7 +81,7 @@ namespace Undying
                 DownToDead = true;
             }
 
-            ClearSpe();
+            ClearPerHitFlags();
         }
 
         public AttackDamage SetAttacker(IAttacker attacker)
@@ -158,7 +158,7 @@ namespace Undying
             CauseWeakPoint = weakPoint;
         }
         
-        private void ClearSpe()
+        private void ClearPerHitFlags()
         {
             IsCritical = false;
             StealthStun = 0f;
